@@ -55,6 +55,11 @@ namespace Ellemex.Library.Extensions
             return array == null || array.Length == 0;
         }
 
+        public static void ScrollIndexIntoView( this ListView listView, int index )
+        {
+            listView.ScrollIntoView( listView.Items[ index ] );
+        }
+
         /// <summary>Makes the given items the list view's selection.</summary>
         public static void SetSelectedItemCollection( this ListView listView, IEnumerable items )
         {
