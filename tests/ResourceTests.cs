@@ -55,7 +55,7 @@ namespace Burn.Tests
                      select Path.Combine( "LayoutInfoIcons", FormatHelper.DiscTypeToIconNameBase( format, media ) + size ) ).ToArray();
 
             Assert.True( icons.Length > 30 );
-            Assert.Empty( icons.Where( icon => !File.Exists( Path.Combine( src, icon ) ) ) );
+            Assert.DoesNotContain( icons, icon => !File.Exists( Path.Combine( src, icon ) ) );
         }
     }
 }

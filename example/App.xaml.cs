@@ -1,0 +1,8 @@
+using System.Windows;
+
+namespace Burn.Example
+{
+    public partial class App : Application
+    {
+    }
+}
