@@ -87,6 +87,7 @@ namespace Ellemex.Framework.Burn.ViewModel
         public OpticalMedia( Drive drive, Disc disc )
         {
             bool hasTimeCode = disc.Kind == MediumKind.CD;
+            DiscSize DataSize( long sectors ) => new DiscSize( sectors, sectors * dataSectorBytes, hasTimeCode );
             CurrentMediaType = disc.Kind == MediumKind.CD ? MediaType.CD
                              : disc.Kind == MediumKind.DVD ? MediaType.DVD
                              : disc.Kind == MediumKind.DVD_DL ? MediaType.DOUBLE_LAYER : MediaType.BD;
@@ -107,7 +108,7 @@ namespace Ellemex.Framework.Burn.ViewModel
                     {
                         TrackIndex = ++trackIndex,
                         Type = discTrack.IsAudio ? TrackType.AUDIO : TrackType.DATA,
-                        StartSector = new DiscSize( discTrack.StartSector, discTrack.StartSector * dataSectorBytes, hasTimeCode ),
+                        StartSector = DataSize( discTrack.StartSector ),
                         OverallLength = new DiscSize( discTrack.LengthSectors, discTrack.LengthSectors * ( discTrack.IsAudio ? audioSectorBytes : dataSectorBytes ), hasTimeCode ),
                     } );
                 }
@@ -117,18 +118,18 @@ namespace Ellemex.Framework.Burn.ViewModel
 
             List<DiscTrack> tracks = disc.Sessions.SelectMany( s => s.Tracks ).ToList();
             List<DiscTrack> dataTracks = tracks.Where( t => !t.IsAudio ).ToList();
-            long usedSectors = tracks.Select( t => t.StartSector + t.LengthSectors ).DefaultIfEmpty( 0 ).Max();
+            long usedSectors = disc.UsedSectors;
             // A pressed disc holds what is on it and no more.
             long totalSectors = disc.Format == MediumFormat.Pressed ? usedSectors : disc.CapacitySectors;
             Capacity = new CapacityInfo
             {
-                totalCapacity = new DiscSize( totalSectors, totalSectors * dataSectorBytes, hasTimeCode ),
-                usedCapacity = new DiscSize( usedSectors, usedSectors * dataSectorBytes, hasTimeCode ),
-                freeCapacity = new DiscSize( totalSectors - usedSectors, ( totalSectors - usedSectors ) * dataSectorBytes, hasTimeCode ),
+                totalCapacity = DataSize( totalSectors ),
+                usedCapacity = DataSize( usedSectors ),
+                freeCapacity = DataSize( totalSectors - usedSectors ),
             };
             LogicalCapacity = new LogicalCapacityInfo
             {
-                usedCapacityFromOS = new DiscSize( dataTracks.Sum( t => t.LengthSectors ), dataTracks.Sum( t => t.LengthSectors ) * dataSectorBytes, hasTimeCode ),
+                usedCapacityFromOS = DataSize( dataTracks.Sum( t => t.LengthSectors ) ),
                 usedCapacityAsSum = new DiscSize( tracks.Sum( t => t.LengthSectors ), Sessions.Sum( s => s.SizeInByte ), hasTimeCode ),
             };
             DiscLayout = new DiscLayoutInfo { numSessions = Sessions.Count, numTracks = tracks.Count };

@@ -67,10 +67,13 @@ namespace Olymp.Sdk
             }
         }
 
+        /// <summary>The sectors up to the end of the last track.</summary>
+        public long UsedSectors { get { return Sessions.SelectMany( s => s.Tracks ).Select( t => t.StartSector + t.LengthSectors ).DefaultIfEmpty( 0 ).Max(); } }
+
         /// <summary>Appends a session whose tracks (sizes in sectors; audio when isAudio) follow the last one.</summary>
         public Disc AddSession( FileSystem fileSystem, bool isAudio, params long[] trackSectors )
         {
-            long start = Sessions.SelectMany( s => s.Tracks ).Select( t => t.StartSector + t.LengthSectors ).DefaultIfEmpty( 0 ).Max();
+            long start = UsedSectors;
             DiscSession session = new DiscSession { FileSystem = fileSystem };
             foreach( long length in trackSectors )
             {
