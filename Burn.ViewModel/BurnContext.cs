@@ -72,7 +72,7 @@ namespace Ellemex.Framework.Burn.ViewModel
 
     public class BurnResult
     {
-        public BurnError FinalResult { get; internal set; }
+        public BurnError FinalResult { get; set; }
     }
 
     /// <summary>Erases the disc in the target device, quick or full as the context says.</summary>

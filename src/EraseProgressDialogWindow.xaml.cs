@@ -69,9 +69,13 @@ namespace Ellemex.Framework.Burn.UI
             }
             catch( InvalidOperationException )
             {
+                burnContextInt.LastError.FinalResult = Olymp.Sdk.BurnError.Failed;
+                ProcessFinishedHandler( this, null );
             }
             catch( System.Runtime.InteropServices.COMException )
             {
+                burnContextInt.LastError.FinalResult = Olymp.Sdk.BurnError.Failed;
+                ProcessFinishedHandler( this, null );
             }
         }
 

@@ -37,7 +37,7 @@ namespace Ellemex.Framework.Burn.UI
         {
             // Only an ImageRecorder is disposed, releasing the temporary recorder. Other
             // OpticalDevice types are left alone.
-            ImageRecorder recorder = ((ImageInfoContext)DataContext).imageRecorder as ImageRecorder;
+            ImageRecorder recorder = ( DataContext as ImageInfoContext )?.imageRecorder as ImageRecorder;
             if( recorder != null )
             {
                 recorder.Dispose();
