@@ -32,9 +32,9 @@ namespace Ellemex.Framework.Burn.UI {
             // Double-clicking a folder row opens that folder; file rows are ignored.
             ListViewItem listViewItem = ((FrameworkElement)e.OriginalSource).TryFindAncestor<ListViewItem>();
             if (listViewItem != null) {
-                IVXSFolderNode file = listViewItem.DataContext as IVXSFolderNode;
-                if (file != null) {
-                    this.ViewModel.CurrentFolder = file;
+                IVXSFolderNode folder = listViewItem.DataContext as IVXSFolderNode;
+                if (folder != null) {
+                    this.ViewModel.CurrentFolder = folder;
                 }
             }
         }
@@ -147,18 +147,13 @@ namespace Ellemex.Framework.Burn.UI {
                 }
             }
             else if (key == Key.Down) {
-                int count = this.listOfItems.Items.Count;
-                int lastIndex = count - 1;
-
-                
-                if (items[lastIndex] == focusedItem.DataContext) {
+                if (items[items.Count - 1] == focusedItem.DataContext) {
                     selectFocusedItem = true;
                 }
             }
             if (selectFocusedItem) {
                 this.listOfItems.SetSelectedItemCollection(new object[] { focusedItem.DataContext });
             }
-            return;
         }
 
         private void listOfItems_SelectionChanged(object sender, SelectionChangedEventArgs e) {
@@ -185,9 +180,7 @@ namespace Ellemex.Framework.Burn.UI {
 
                         if (this.listOfItems.HasItems == true)
                         {
-                            int cnt = this.listOfItems.Items.Count;
-                            int idx = cnt - 1;
-                            this.listOfItems.ScrollIndexIntoView(idx);
+                            this.listOfItems.ScrollIndexIntoView(this.listOfItems.Items.Count - 1);
                         }
 
                         this.ViewModel.NewFolderCommand.Execute(null);
