@@ -104,7 +104,6 @@ namespace Ellemex.Framework.Burn.UI
                 ListBoxItem chosenOption = EraseOptionListBox.SelectedItem as ListBoxItem;
                 ( (EraseDiscContext)DataContext ).burnContext.FullErase = ( chosenOption != null && chosenOption.Name == "OptionFullErase" );
 
-                BurnEngine burnEngine = ( (EraseDiscContext)DataContext ).burnEngine;
                 BurnContext burnContext = ( (EraseDiscContext)DataContext ).burnContext;
 
                 EraseProgressDialogWindow progressWindow = new EraseProgressDialogWindow( burnContext );
@@ -137,7 +136,6 @@ namespace Ellemex.Framework.Burn.UI
         /// </summary>
         void ProgressWindow_Closed( object sender, EventArgs e )
         {
-            BurnEngine burnEngine = ( (EraseDiscContext)DataContext ).burnEngine;
             BurnContext burnContext = ( (EraseDiscContext)DataContext ).burnContext;
 
             if( burnContext.LastError.FinalResult != BurnError.Aborted )

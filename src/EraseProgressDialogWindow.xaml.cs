@@ -42,7 +42,7 @@ namespace Ellemex.Framework.Burn.UI
             context.burnContext = burnContextInt;
             this.DataContext = context;
 
-            dispatcherTimer = new System.Windows.Threading.DispatcherTimer();
+            dispatcherTimer = new DispatcherTimer();
             dispatcherTimer.Tick += new EventHandler( dispatcherTimer_Tick );
             dispatcherTimer.Interval = new TimeSpan( 0, 0, 1 );
 
